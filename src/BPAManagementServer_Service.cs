@@ -68,6 +68,7 @@ namespace AutoMate.BPAServer.Management.Service
                 // Start runs on a task so OnStart can return; its exceptions never reach the catch
                 // below.
                 Task dispatchLoop = Task.Factory.StartNew(() => { m_Server.Start(); });
+                dispatchLoop.ContinueWith(t => { ExceptionManager.HandleServerException(m_EventLogSourceName, t.Exception); Process.GetCurrentProcess().Kill(); }, TaskContinuationOptions.OnlyOnFaulted);
                 myServiceStatus.currentState = (int)State.SERVICE_RUNNING;
                 SetServiceStatus(handle, ref myServiceStatus);
             }
@@ -78,7 +79,7 @@ namespace AutoMate.BPAServer.Management.Service
                 string message = string.Format("{0} failed to start because of an unknown error while starting the main processing thread. Please contact Automate Technical Support.", m_EventLogSourceName);
 
                 StringManager.GuardedWriteToEventLog(m_EventLogSourceName, message, EventLogEntryType.Error);
-
+                throw;
             }
 
         }
