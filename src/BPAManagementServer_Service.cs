@@ -60,8 +60,7 @@ namespace AutoMate.BPAServer.Management.Service
                 // never reported.
                 if (m_Server.ShuttingDown)
                 {
-                    Process process = Process.GetCurrentProcess();
-                    process.Kill();
+                    Process.GetCurrentProcess().Kill();
                     return;
                 }
 
